@@ -229,6 +229,17 @@ namespace DrawInvolute
 			}
 			return e_calculated;
 		}
+		private void getMatingValuesAtAngle( double angle, double e_calculated, ref double len_part, ref Ellipse ellipse, ref double angle_part, ref double previous_x ) {
+			double radius = ellipse.radiusAtAngleCenter( angle );
+			double angle_step = angle - previous_x;
+			if( angle_step < 0 ) {
+				angle_step += Math.PI * 2;
+			}
+			len_part = e_calculated - radius;
+			// Rolling without slip: same arc on both gears
+			angle_part = angle_step * radius / len_part;
+			previous_x = angle;
+		}
 		private void drawXaxis( ref Graphics gr, PointF offset, float length )
 		{
 			using( Pen pen = new Pen( Color.Black, 0.25f ) ) {
@@ -259,6 +270,7 @@ namespace DrawInvolute
 		
 		void buCalcbestCenterDistance_Click( object sender, EventArgs e )
 		{
+			calculateBestCenterDistance();
 			double slope = 0, x = 0, c = 0, radius_len = 0;
 			double angle_1, peri_intersect_x, angle_2, angle_help, angle_tmp_part;
 			double tangent_angle = 0, offset_x = 0;
@@ -268,7 +280,7 @@ namespace DrawInvolute
 				Convert.ToDouble( tbEllipse_b.Text ),
 				Convert.ToDouble( tbEllipse_n.Text ) );
 
-			Bitmap bitmap = new Bitmap( this.Width * 2, this.Height, PixelFormat.Format16bppRgb555 );
+			Bitmap bitmap = new Bitmap( this.Width * 2, this.Height, PixelFormat.Format24bppRgb );
 			Graphics gr = Graphics.FromImage( bitmap );
 			gr.PageUnit = GraphicsUnit.Millimeter;
 			gr.Clear( Color.White );
@@ -387,9 +399,9 @@ namespace DrawInvolute
 				PointF to_1 = new PointF( 50, 120 );
 				PointF to_2 = new PointF( 520, 120 );
 				gr.DrawLine( pen4, to_1, to_2 );
-				double angle_peri, radi;
+				double angle_peri = 0, radi;
 				for( double angle_rotate = 0; angle_rotate < Math.PI * 3.6415926535897931159979634685442; angle_rotate += Math.PI  / 6 ) {
-					radi = ellipse.radiusAtAngleCenter( angle_rotate, out angle_peri );
+					radi = ellipse.radiusAtAngleCenter( angle_rotate, ref angle_peri );
 					ellipse.findHigestAtRotation( angle_rotate + Math.PI /2 );
 					from.X += (float)ellipse.b * 2 + 5;
 					from.Y = 120 - (float)ellipse.highest_y;
@@ -430,7 +442,7 @@ namespace DrawInvolute
 				bg.DrawImage( bitmap, new Point( 20, 0 ) );
 				this._graphics_buffer.Render();
 				for( double angle_rotate = 0; angle_rotate < Math.PI * 2; angle_rotate += 0.006283185307179587120) {
-					rtbCalcBestCenter.AppendText( "ang: " + ( angle_rotate / Math.PI * 180 ).ToString().PadRight(8).Substring(0, 8) + " old: " + ellipse.radiusAtAngleCenter( angle_rotate ).ToString().PadRight(8).Substring(0, 8) + " new: " + ellipse.radiusAtAngleCenter( angle_rotate, out angle_peri ).ToString().PadRight(8).Substring(0, 8) + " her: " + Math.Sqrt( Math.Cos( angle_rotate ) * ellipse.a * ( Math.Cos( angle_rotate ) * ellipse.a ) + Math.Sin( angle_rotate ) * ellipse.b * ( Math.Sin( angle_rotate ) * ellipse.b ) ).ToString().PadRight(8).Substring(0, 8) + "\n" );
+					rtbCalcBestCenter.AppendText( "ang: " + ( angle_rotate / Math.PI * 180 ).ToString().PadRight(8).Substring(0, 8) + " old: " + ellipse.radiusAtAngleCenter( angle_rotate ).ToString().PadRight(8).Substring(0, 8) + " new: " + ellipse.radiusAtAngleCenter( angle_rotate, ref angle_peri ).ToString().PadRight(8).Substring(0, 8) + " her: " + Math.Sqrt( Math.Cos( angle_rotate ) * ellipse.a * ( Math.Cos( angle_rotate ) * ellipse.a ) + Math.Sin( angle_rotate ) * ellipse.b * ( Math.Sin( angle_rotate ) * ellipse.b ) ).ToString().PadRight(8).Substring(0, 8) + "\n" );
 				}
 			} finally {
 				if( pen4 != null )

@@ -12,6 +12,44 @@ namespace DrawInvolute
     /// </summary>
     public partial class DrawInvoluteTake2 : System.Windows.Forms.Form
     {
+        private BufferedGraphics _graphics_buffer;
+
+        /// <summary>
+        /// Working resolution of the form in dots per inch
+        /// </summary>
+        private int working_dpi = 300;
+
+        public DrawInvoluteTake2()
+        {
+            InitializeComponent();
+            FullScreen.EnterFullScreenMode(this);
+        }
+
+        /// <summary>
+        /// Allocate the drawing buffer over the whole client area, in millimeters
+        /// </summary>
+        private void DrawInvoluteTake2_Resize(object sender, EventArgs e)
+        {
+            if (!IsHandleCreated || WindowState == FormWindowState.Minimized)
+            {
+                return;
+            }
+            if (_graphics_buffer != null)
+            {
+                _graphics_buffer.Dispose();
+            }
+            _graphics_buffer = BufferedGraphicsManager.Current.Allocate(CreateGraphics(), ClientRectangle);
+            _graphics_buffer.Graphics.PageUnit = GraphicsUnit.Millimeter;
+        }
+
+        private void DrawInvoluteTake2_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Escape)
+            {
+                FullScreen.LeaveFullScreenMode(this);
+            }
+        }
+
         /// <summary>
         /// Treat drawing simulation
         /// </summary>
@@ -218,6 +256,132 @@ namespace DrawInvolute
                     Thread.Sleep(4);
                 }
             }
+        }
+
+        /// <summary>
+        /// Draw the points cut so far on the blank turned by angle round center.
+        /// </summary>
+        /// <param name="generated">
+        /// Pairs of tooth marks up to no_teeth_ponts, then the cut points of one tooth.
+        /// </param>
+        /// <param name="no_more_teeth_ponts">
+        /// Where the cut points of the opposite flank start, 0 while the first flank is cut.
+        /// </param>
+        private void drawCutPoints(ref Graphics gr, ref ArrayList generated, PointF center, double angle,
+            double number_of_teeth, int no_teeth_ponts, int no_more_teeth_ponts, Pen p)
+        {
+            involute_point point;
+            PointF[] points = new PointF[generated.Count];
+            for (int i = 0; i < generated.Count; i++)
+            {
+                point = (involute_point)generated[i];
+                points[i] = new PointF(center.X + (float)(point.len * Math.Cos(point.angle + angle)),
+                    center.Y + (float)(point.len * Math.Sin(point.angle + angle)));
+            }
+
+            using (Pen mark = new Pen(Color.Gray, .1f))
+            {
+                for (int i = 0; i + 1 < no_teeth_ponts; i += 2)
+                {
+                    gr.DrawLine(mark, points[i], points[i + 1]);
+                }
+            }
+
+            int first_flank_end = no_more_teeth_ponts > 0 ? no_more_teeth_ponts : generated.Count;
+            int[] flank_start = { no_teeth_ponts, first_flank_end };
+            int[] flank_end = { first_flank_end, generated.Count };
+            for (int k = 0; k < number_of_teeth; k++)
+            {
+                double tooth_angle = k * Math.PI * 2 / number_of_teeth;
+                for (int f = 0; f < 2; f++)
+                {
+                    if (flank_end[f] - flank_start[f] < 2)
+                    {
+                        continue;
+                    }
+                    PointF[] flank = new PointF[flank_end[f] - flank_start[f]];
+                    for (int i = flank_start[f]; i < flank_end[f]; i++)
+                    {
+                        flank[i - flank_start[f]] = rotatePoint(points[i], center, tooth_angle);
+                    }
+                    gr.DrawLines(p, flank);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Draw the blank's circles and the rack cutter rolling under it.
+        /// </summary>
+        /// <param name="center">
+        /// Center of the blank.
+        /// </param>
+        /// <param name="center_orig">
+        /// Center of the blank where this side of the teeth started.
+        /// </param>
+        /// <param name="opposite_side">
+        /// Cutting the opposite flanks of the teeth.
+        /// </param>
+        private void DrawCutterAndCircles(Graphics gr, ref PointF center, PointF center_orig, double radius,
+            ref gearParams gp, bool opposite_side, bool draw_circles)
+        {
+            if (draw_circles)
+            {
+                double[] circle_radius = { gp.outside_radius, gp.pitch_radius, gp.base_radius, gp.root_radius };
+                Color[] circle_color = { Color.Green, Color.Red, Color.Blue, Color.Black };
+                using (Pen p = new Pen(Color.Black, 0.1f))
+                {
+                    for (int i = 0; i < circle_radius.Length; i++)
+                    {
+                        p.Color = circle_color[i];
+                        gr.DrawEllipse(p, center.X - (float)circle_radius[i], center.Y - (float)circle_radius[i],
+                            (float)circle_radius[i] * 2, (float)circle_radius[i] * 2);
+                    }
+                }
+                drawCenterX(gr, center);
+                DrawIndexMarkNumbers(gr, gp.root_radius, gp.number_of_teeth, gp.diametral_pitch, center);
+            }
+
+            PointF rack_offset = new PointF(center.X, center.Y + (float)gp.pitch_radius);
+            double move_rack = center.X - center_orig.X;
+            if (opposite_side)
+            {
+                drawRackDriven(gr, ref gp, rack_offset, (int)gp.number_of_teeth, 0, move_rack);
+            }
+            else
+            {
+                drawRackDrive(gr, ref gp, rack_offset, (int)gp.number_of_teeth, 0, move_rack);
+            }
+
+            // The cutting point stays where the first cut was made
+            PointF cut_point = new PointF(
+                center_orig.X + (float)((opposite_side ? 1 : -1) * (gp.start_pos_roll + gp.tool_width / 2) - gp.backlash / 2),
+                center.Y + (float)gp.base_radius);
+            drawTooth(ref gr, 0, cut_point, cut_point, gp.tool_width, 0, gp);
+        }
+
+        /// <summary>
+        /// Show what the simulation draws.
+        /// </summary>
+        private void showHelp()
+        {
+            Graphics gr = _graphics_buffer.Graphics;
+            string[] lines = { "Cutting simulation: the gear blank rolls on the rack cutter",
+                "Green: outside circle", "Red: pitch circle", "Blue: base circle", "Black: root circle",
+                "Below the blank: the rack cutter, its tooth at the cutting point",
+                "Thick lines: the flanks cut so far, first one side of the teeth, then the other" };
+            Brush[] brushes = { Brushes.Black, Brushes.Green, Brushes.Red, Brushes.Blue, Brushes.Black,
+                Brushes.Black, Brushes.Black };
+            GraphicsUnit unit = gr.PageUnit;
+            gr.PageUnit = GraphicsUnit.Pixel;
+            using (Font font = new Font("Tahoma", 10))
+            {
+                for (int i = 0; i < lines.Length; i++)
+                {
+                    gr.DrawString(lines[i], font, brushes[i], 10, 10 + i * 20);
+                }
+            }
+            gr.PageUnit = unit;
+            _graphics_buffer.Render();
         }
 
         // Moving first tooth to it's perfect position for perfect drawing
@@ -705,6 +869,21 @@ namespace DrawInvolute
                 gr.DrawLine(p, next, pos);
 
                 drawCenterX(gr, offset);
+            }
+        }
+
+        /// <summary>
+        /// Draw a cross through the center point.
+        /// </summary>
+        /// <param name="size">
+        /// Half width of the cross in millimeters.
+        /// </param>
+        private void drawCenterX(Graphics gr, PointF offset, float size = 2)
+        {
+            using (Pen p = new Pen(Color.Black, 0.1f))
+            {
+                gr.DrawLine(p, offset.X - size, offset.Y, offset.X + size, offset.Y);
+                gr.DrawLine(p, offset.X, offset.Y - size, offset.X, offset.Y + size);
             }
         }
 

@@ -209,7 +209,7 @@ namespace DrawInvolute
             return -(Math.PI - ((Math.PI * 4) + Math.Atan2(y_plus - y_minus, x_plus - x_minus)) % (2 * Math.PI));
         }
 
-        public double tangentAngleAtRadiusAtAngleCenter(double angleRadians, ref double slope, ref double x_intercept, ref double y_intercept, ref double c, ref double x_point, ref double y_point)
+        public double tangentAngleAtRadiusAtAngleCenter(double angleRadians, out double slope, out double x_intercept, out double y_intercept, out double c, out double x_point, out double y_point)
         {
             double delta = Math.PI / 1000.0;
 

@@ -136,6 +136,12 @@ namespace DrawInvolute
         public double aprox_area;
     }
 
+    public class involute_point
+    {
+        public double len;
+        public double angle;
+    }
+
     public class polarPoint
     {
 
