@@ -144,8 +144,8 @@ namespace DrawInvolute
             {
                 r = this.radiusAtAngleCenter(i, ref circularAngleRadians);
 
-                q.X = (float)(r * Math.Pow(Math.Abs(Math.Cos(circularAngleRadians)), 2 / n));
-                q.Y = (float)(r * Math.Pow(Math.Abs(Math.Sin(circularAngleRadians)), 2 / n));
+                q.X = (float)(r * Math.Cos(circularAngleRadians));
+                q.Y = (float)(r * Math.Sin(circularAngleRadians));
 
                 length = lengthBetweenPoints(p, q);
 

@@ -187,7 +187,8 @@ namespace DrawInvolute
             double p_y = point.Y - offset.Y;
 
             double radius =  Pixel2mm(Math.Sqrt(p_x * p_x + p_y * p_y), dpi);
-            double angle = (p_x != 0) ? (Math.Atan(p_y / p_x)) : (Math.PI / 2);
+            double angle = Math.Atan2(p_y, p_x);
+            if (angle < 0) angle += 2 * Math.PI;
             return new polarPoint(radius, angle);
 
         }
