@@ -182,7 +182,7 @@ namespace DrawInvolute
 				if( e_calculated > 0 ) {
 					for( int it2 = 0; it2 < noRevolutions; it2++ ) {
 						len_part = 0;
-						for( double tmp_angle = 0; tmp_angle < Math.PI * 2; tmp_angle = tmp_angle += increment ) {
+						for( double tmp_angle = 0; tmp_angle < Math.PI * 2; tmp_angle += increment ) {
 							this.getMatingValuesAtAngle( tmp_angle, e_calculated, ref len_part, ref ellipse, ref angle_part, ref previous_x );
 							angle_full += angle_part;
 						}
@@ -220,7 +220,7 @@ namespace DrawInvolute
 				angle_full = 0;
 				for( int it2 = 0; it2 < noRevolutions; it2++ ) {
 					len_part = 0;
-					for( double tmp_angle = 0; tmp_angle < Math.PI * 2; tmp_angle = tmp_angle += increment ) {
+					for( double tmp_angle = 0; tmp_angle < Math.PI * 2; tmp_angle += increment ) {
 						this.getMatingValuesAtAngle( tmp_angle, e_calculated, ref len_part, ref ellipse, ref angle_part, ref previous_x );
 						angle_full += angle_part;
 					}
@@ -400,7 +400,7 @@ namespace DrawInvolute
 				PointF to_2 = new PointF( 520, 120 );
 				gr.DrawLine( pen4, to_1, to_2 );
 				double angle_peri = 0, radi;
-				for( double angle_rotate = 0; angle_rotate < Math.PI * 3.6415926535897931159979634685442; angle_rotate += Math.PI  / 6 ) {
+				for( double angle_rotate = 0; angle_rotate < Math.PI * ( Math.PI + 0.5 ); angle_rotate += Math.PI  / 6 ) {
 					radi = ellipse.radiusAtAngleCenter( angle_rotate, ref angle_peri );
 					ellipse.findHigestAtRotation( angle_rotate + Math.PI /2 );
 					from.X += (float)ellipse.b * 2 + 5;

@@ -31,7 +31,7 @@ namespace DrawInvolute
 
             perimeterLength();
 
-            double c = c = Math.Sqrt(this.a * this.a - this.b * this.b);
+            double c = Math.Sqrt(this.a * this.a - this.b * this.b);
             f1 = -(c);
             f2 = +(c);
 
