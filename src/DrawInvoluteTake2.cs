@@ -392,7 +392,7 @@ namespace DrawInvolute
             float siz_w = doo.Pixel2mm((int)width, dpiX);
             if (siz_w / 2 > gp.outside_radius)
             {
-                offset = new PointF((float)siz_w / 2,
+                offset = new PointF(siz_w / 2,
                     10 + doo.Pixel2mm((int)height, dpiY) / 2);
             }
             else
@@ -489,19 +489,16 @@ namespace DrawInvolute
         private void drawTooth(ref Graphics gr, double angle, PointF offset, PointF center_tooth,
             double tooth_width, double move_rack, gearParams gp)
         {
-            PointF add_R, addL, ded_R, ded_L, centerRN, centerLN;
+            PointF add_R, addL, ded_L, centerRN, centerLN;
             add_R = new PointF(0, 0);
             addL = new PointF(0, 0);
-            ded_R = new PointF(0, 0);
             ded_L = new PointF(0, 0);
             centerRN = new PointF(0, 0);
             centerLN = new PointF(0, 0);
-            PointF edge1, edge2;
-            edge1 = new PointF(0, 0);
+            PointF edge2;
             edge2 = new PointF(0, 0);
 
             double angle_to_rotate = Math.PI / 2 + gp.pressure_angle;
-            gearTools doo = new gearTools();
 
             centerRN.X = center_tooth.X + (float)(tooth_width / 4)
                 + (float)(gp.dedendum * Math.Cos(angle_to_rotate)) + (float)move_rack;
@@ -605,7 +602,7 @@ namespace DrawInvolute
                         break;
                     }
 
-                    pos.X = (float)((float)e * (float)pitch_len) + shift;
+                    pos.X = (float)(e * (float)pitch_len) + shift;
                     pos.Y = offset.Y;
                     next.X = (float)(pos.X - add * Math.Cos(gp.pressure_angle + (1.5 * Math.PI)));
                     next.Y = (float)(pos.Y - add);
@@ -703,7 +700,7 @@ namespace DrawInvolute
                         break;
                     }
 
-                    pos.X = (float)((float)e * (float)pitch_len) + shift;
+                    pos.X = (float)(e * (float)pitch_len) + shift;
                     pos.Y = offset.Y;
                     next.X = (float)(pos.X - add * Math.Cos(gp.pressure_angle + (1.5 * Math.PI)));
                     next.Y = (float)(pos.Y - add);
@@ -829,7 +826,6 @@ namespace DrawInvolute
 
             using (Pen p = new Pen(Color.Black, 0.1f))
             {
-                gearTools doo = new gearTools();
                 double i;
                 for (i = -gp.pitch_tooth_width * 2; i < gp.pitch_tooth_width * 2; i += (gp.pitch_tooth_width * 4) / 400)
                 {
@@ -908,15 +904,11 @@ namespace DrawInvolute
         private void DrawIndexMarkNumbers(Graphics gr, double radius, double number_of_marks, double diametral_pitch,
             PointF offset)
         {
-            PointF pos = new PointF(0, 0);
             PointF next = new PointF(0, 0);
-            Pen p1 = new Pen(Color.Black, .5f);
 
             int iCnt = 1;
             for (double angle = 0; angle < (Math.PI * 2); angle += ((Math.PI * 2) / number_of_marks))
             {
-                double y_pos = Math.Cos(angle);
-                double x_pos = Math.Sin(angle);
                 next.X = (float)(radius - 24 / diametral_pitch);
                 next.Y = 0;
 
@@ -977,7 +969,7 @@ namespace DrawInvolute
             gr.PageUnit = GraphicsUnit.Millimeter;
             gr.PageScale = 1.0f;
             double i = 0;
-            for (i = 0; i < Math.PI * 2; i += (double)(Math.PI * 2 / gp.number_of_teeth))
+            for (i = 0; i < Math.PI * 2; i += Math.PI * 2 / gp.number_of_teeth)
             {
                 drawRawTooth(ref gr, i, ref gp, offset);
             }

@@ -65,9 +65,6 @@ namespace DrawInvolute
             PointF p = new PointF((float)(r * Math.Cos(circularAngleRadians) + offset.X), (float)(r * Math.Sin(circularAngleRadians) + offset.Y));
             PointF o = p;
 
-            double cosAngle = Math.Cos(rotateAngleRadians);
-            double sinAngle = Math.Sin(rotateAngleRadians);
-
 
 
             double angle = tangentAngleAtRadiusAtAngleCenter(angleRadians);
@@ -391,8 +388,6 @@ namespace DrawInvolute
             double y = 0;
             double max_y_rotate = 0;
             double trigangleRadians = 0;
-            PointF q = new PointF(0, 0);
-            gearTools gt = new gearTools();
 
 
             for (double angleRadians = 0; angleRadians < 2 * Math.PI; angleRadians += cIA)

@@ -68,9 +68,9 @@ namespace DrawInvolute
         {
 
             this.pitch_diameter = inch2mmF(number_of_teeth / diametral_pitch);
-            this.pitch_radius = (float)pitch_diameter / 2F;
+            this.pitch_radius = pitch_diameter / 2F;
             this.root_diameter = inch2mmF((number_of_teeth - 1.6) / diametral_pitch);
-            this.root_radius = (float)root_diameter / 2F;
+            this.root_radius = root_diameter / 2F;
             this.base_radius = pitch_radius * Math.Cos(pressure_angle);
             this.base_diameter = (float)base_radius * 2F;
             this.outside_diameter = inch2mmF((number_of_teeth + 1.6) / diametral_pitch);
@@ -94,7 +94,6 @@ namespace DrawInvolute
             angle_outside_tangent = 0;
             find_angle_involute(this.base_radius, outside_radius, ref angle_outside_tangent, ref xx, ref xy);
             angle_outside_tangent = Math.Asin(xy / outside_radius);
-            double yy = Math.Acos(xx / outside_radius);
 
             angle_half_outside_tooth_len = (angle_one_tooth / 4.0) + angle_pitch_tangent - angle_outside_tangent;
             outside_tooth_len = outside_radius * angle_half_outside_tooth_len * 2.0;
@@ -121,8 +120,8 @@ namespace DrawInvolute
 
             this.pitch_circle = pitch_tooth_width * 2.0 * number_of_teeth;
             this.factor = 0.8F;
-            this.dedendum = (((pitch_tooth_width * 2.0) / Math.PI) * 1.05) * (double)factor;
-            this.addendum = (((pitch_tooth_width * 2.0) / Math.PI)) * (double)factor;
+            this.dedendum = (((pitch_tooth_width * 2.0) / Math.PI) * 1.05) * factor;
+            this.addendum = (((pitch_tooth_width * 2.0) / Math.PI)) * factor;
 
         }
 

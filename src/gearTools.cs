@@ -20,7 +20,7 @@ namespace DrawInvolute
 
         public float Pixel2mm(int Pixel, float dpi)
         {
-            return (float)(((double)Pixel * 25.4) / (double)dpi);
+            return (float)((Pixel * 25.4) / dpi);
         }
 
         public double Pixel2mm(double Pixel, double dpi)
