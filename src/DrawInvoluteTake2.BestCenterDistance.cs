@@ -167,14 +167,14 @@ namespace DrawInvolute
 			int noRevolutions = Convert.ToInt32( tbNoRevolutions.Text );
 			double centerOffset = Convert.ToDouble( tbCenterOffset.Text );
 			double e_calculated = ellipse.a * ( 1 + Math.Sqrt( 1 + ( ellipse.n * ellipse.n - 1 ) * ( 1 - ellipse.e * ellipse.e ) ) );
-			double previous_x = 0;
+			double previous_angle = 0;
 			double increment = Math.PI / working_dpi;
 			double angle_full = 0;
 			double angle_part = 0;
 			double len_part = 0;
 			double e_adjust = 0;
 			int direction = 0;
-			double ang_oldmethod = 4;
+			double adjust = 4;
 				
 			for( int it1 = 0; it1 < 100; it1++ ) {
 				angle_full = 0;
@@ -183,27 +183,27 @@ namespace DrawInvolute
 					for( int it2 = 0; it2 < noRevolutions; it2++ ) {
 						len_part = 0;
 						for( double tmp_angle = 0; tmp_angle < Math.PI * 2; tmp_angle += increment ) {
-							this.getMatingValuesAtAngle( tmp_angle, e_calculated, ref len_part, ref ellipse, ref angle_part, ref previous_x );
+							this.getMatingValuesAtAngle( tmp_angle, e_calculated, ref len_part, ref ellipse, ref angle_part, ref previous_angle );
 							angle_full += angle_part;
 						}
 					}
 				}
 				if( angle_full > Math.PI * 2 ) {
 					if( direction == 1 ) {
-						ang_oldmethod *= 2;
+						adjust *= 2;
 					} else {
-						ang_oldmethod = ang_oldmethod / 3;
+						adjust = adjust / 3;
 					}
-					e_adjust += ang_oldmethod;
+					e_adjust += adjust;
 					direction = 1;
 				} else {
 					if( direction == -1 ) {
-						ang_oldmethod *= 2;
+						adjust *= 2;
 					} else {
-						ang_oldmethod = ang_oldmethod / 4;
+						adjust = adjust / 4;
 					}
 
-					e_adjust -= ang_oldmethod;
+					e_adjust -= adjust;
 					direction = -1;
 				}
 			}
@@ -221,7 +221,7 @@ namespace DrawInvolute
 				for( int it2 = 0; it2 < noRevolutions; it2++ ) {
 					len_part = 0;
 					for( double tmp_angle = 0; tmp_angle < Math.PI * 2; tmp_angle += increment ) {
-						this.getMatingValuesAtAngle( tmp_angle, e_calculated, ref len_part, ref ellipse, ref angle_part, ref previous_x );
+						this.getMatingValuesAtAngle( tmp_angle, e_calculated, ref len_part, ref ellipse, ref angle_part, ref previous_angle );
 						angle_full += angle_part;
 					}
 				}
@@ -229,16 +229,16 @@ namespace DrawInvolute
 			}
 			return e_calculated;
 		}
-		private void getMatingValuesAtAngle( double angle, double e_calculated, ref double len_part, ref Ellipse ellipse, ref double angle_part, ref double previous_x ) {
+		private void getMatingValuesAtAngle( double angle, double e_calculated, ref double len_part, ref Ellipse ellipse, ref double angle_part, ref double previous_angle ) {
 			double radius = ellipse.radiusAtAngleCenter( angle );
-			double angle_step = angle - previous_x;
+			double angle_step = angle - previous_angle;
 			if( angle_step < 0 ) {
 				angle_step += Math.PI * 2;
 			}
 			len_part = e_calculated - radius;
 			// Rolling without slip: same arc on both gears
 			angle_part = angle_step * radius / len_part;
-			previous_x = angle;
+			previous_angle = angle;
 		}
 		private void drawXaxis( ref Graphics gr, PointF offset, float length )
 		{

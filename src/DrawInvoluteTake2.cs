@@ -58,7 +58,7 @@ namespace DrawInvolute
             PointF center, center_orig;
             _graphics_buffer.Graphics.Clear(Color.White);
             Graphics graph = _graphics_buffer.Graphics;
-            gearTools doo = new gearTools();
+            gearTools gt = new gearTools();
             Pen p = new Pen(Color.Black, .25f);
             p.Color = Color.Black;
 
@@ -75,14 +75,14 @@ namespace DrawInvolute
 
             gp.calc();
 
-            center = new PointF((doo.Pixel2mm(Size.Width, graph.DpiX) / 2 + (float)gp.start_pos_roll),
-                doo.Pixel2mm(Size.Height - doo.mm2Pixel((float)gp.outside_radius, 100) - 200, graph.DpiY));
+            center = new PointF((gt.Pixel2mm(Size.Width, graph.DpiX) / 2 + (float)gp.start_pos_roll),
+                gt.Pixel2mm(Size.Height - gt.mm2Pixel((float)gp.outside_radius, 100) - 200, graph.DpiY));
             center_orig = center;
 
-            double radius = .10; // iteration position displacement
+            double roll_step = .10; // iteration position displacement
             double angle;
 
-            double angle_adder = radius / gp.base_radius;
+            double angle_adder = roll_step / gp.base_radius;
 
             ArrayList generated = new ArrayList();
 
@@ -116,7 +116,7 @@ namespace DrawInvolute
             float start_up_tool_width = gp.tool_width;
             // Cutter width in milimeters
             Color p_color = Color.Black;
-            for (double pos_roll = gp.start_pos_roll + start_up_tool_width / 2 + gp.backlash / 2; pos_roll > 0; pos_roll -= radius)
+            for (double pos_roll = gp.start_pos_roll + start_up_tool_width / 2 + gp.backlash / 2; pos_roll > 0; pos_roll -= roll_step)
             {
                 // Clearing panel                
                 graph.Clear(Color.White);
@@ -124,11 +124,11 @@ namespace DrawInvolute
                 // draw view of the cutter on display
                 if (counter_clicks % 10 == 0)
                 {
-                    DrawCutterAndCircles(graph, ref center, center_orig, radius, ref gp, false, true);
+                    DrawCutterAndCircles(graph, ref center, center_orig, roll_step, ref gp, false, true);
                 }
 
                 // Going to roll a blank
-                center.X -= (float)radius;
+                center.X -= (float)roll_step;
                 counter_clicks--;
 
                 // Calculation of the new rotation angle
@@ -197,7 +197,7 @@ namespace DrawInvolute
             counter_clicks = 0;
             int nTeethOnLength = (int)(gp.outside_tangent_len / gp.one_tooth_len_base);
             double lenShift = gp.deg2rad(360.0 / gp.number_of_teeth) * (nTeethOnLength + 1) * 2;
-            for (double pos_roll = -gp.start_pos_roll - start_up_tool_width / 2 + gp.backlash / 2; pos_roll < 0; pos_roll += radius)
+            for (double pos_roll = -gp.start_pos_roll - start_up_tool_width / 2 + gp.backlash / 2; pos_roll < 0; pos_roll += roll_step)
             {
                 // Clearing panel                
                 graph.Clear(Color.White);
@@ -205,11 +205,11 @@ namespace DrawInvolute
                 // draw view of the cutter on display
                 if (counter_clicks % 10 == 0)
                 {
-                    DrawCutterAndCircles(graph, ref center, center_orig, radius, ref gp, true, true);
+                    DrawCutterAndCircles(graph, ref center, center_orig, roll_step, ref gp, true, true);
                 }
 
                 // Going to roll a blank
-                center.X += (float)radius;
+                center.X += (float)roll_step;
                 counter_clicks--;
 
                 // Calculation of the new rotation angle
@@ -321,7 +321,7 @@ namespace DrawInvolute
         /// <param name="opposite_side">
         /// Cutting the opposite flanks of the teeth.
         /// </param>
-        private void DrawCutterAndCircles(Graphics gr, ref PointF center, PointF center_orig, double radius,
+        private void DrawCutterAndCircles(Graphics gr, ref PointF center, PointF center_orig, double roll_step,
             ref gearParams gp, bool opposite_side, bool draw_circles)
         {
             if (draw_circles)
@@ -387,25 +387,25 @@ namespace DrawInvolute
         // Moving first tooth to it's perfect position for perfect drawing
         private void perfectOffset(float height, float width, gearParams gp, ref PointF offset, float dpiX, float dpiY)
         {
-            gearTools doo = new gearTools();
+            gearTools gt = new gearTools();
             // Size of the panel in milimeters
-            float siz_w = doo.Pixel2mm((int)width, dpiX);
+            float siz_w = gt.Pixel2mm((int)width, dpiX);
             if (siz_w / 2 > gp.outside_radius)
             {
                 offset = new PointF(siz_w / 2,
-                    10 + doo.Pixel2mm((int)height, dpiY) / 2);
+                    10 + gt.Pixel2mm((int)height, dpiY) / 2);
             }
             else
             {
                 if (siz_w > gp.outside_radius)
                 {
                     offset = new PointF((float)((siz_w - gp.outside_radius) / 2),
-                        10 + doo.Pixel2mm((int)height, dpiY) / 2);
+                        10 + gt.Pixel2mm((int)height, dpiY) / 2);
                 }
                 else
                 {
                     offset = new PointF((float)(-gp.outside_radius / 2),
-                        10 + doo.Pixel2mm((int)height, dpiY) / 2);
+                        10 + gt.Pixel2mm((int)height, dpiY) / 2);
                 }
             }
         }
@@ -768,7 +768,7 @@ namespace DrawInvolute
         private void drawSingleToothRack(ref Graphics gr, PointF Orig_offset, PointF offset, ref gearParams gp,
             double pitchCircleRotateDistance, double rotationAngle)
         {
-            gearTools doo = new gearTools();
+            gearTools gt = new gearTools();
 
             using (Pen pen = new Pen(Color.Black, 0.25f))
             {
@@ -781,8 +781,8 @@ namespace DrawInvolute
                 pos.X -= (float)pitchCircleRotateDistance;
                 next.X -= (float)pitchCircleRotateDistance;
 
-                doo.rotatePoint(offset, rotationAngle, ref pos);
-                doo.rotatePoint(offset, rotationAngle, ref next);
+                gt.rotatePoint(offset, rotationAngle, ref pos);
+                gt.rotatePoint(offset, rotationAngle, ref next);
                 // Drawing decreasing tooth side
                 gr.DrawLine(pen, pos, next); // 1-st line
 
@@ -796,8 +796,8 @@ namespace DrawInvolute
                 posR.X -= (float)pitchCircleRotateDistance;
                 nextR.X -= (float)pitchCircleRotateDistance;
 
-                doo.rotatePoint(offset, rotationAngle, ref posR);
-                doo.rotatePoint(offset, rotationAngle, ref nextR);
+                gt.rotatePoint(offset, rotationAngle, ref posR);
+                gt.rotatePoint(offset, rotationAngle, ref nextR);
                 // Drawing increasing tooth side
                 gr.DrawLine(pen, next, nextR); // 2-nd line
                 // Drawing tooth base line
@@ -914,8 +914,8 @@ namespace DrawInvolute
 
                 gr.TranslateTransform(offset.X, offset.Y);
 
-                gearTools doo = new gearTools();
-                float angleD = (float)doo.rad2deg(angle);
+                gearTools gt = new gearTools();
+                float angleD = (float)gt.rad2deg(angle);
 
                 gr.RotateTransform(angleD);
                 gr.TranslateTransform(next.X, next.Y);
@@ -1015,7 +1015,7 @@ namespace DrawInvolute
         private void bCalcPerfectInvolute_Click(object sender, EventArgs e)
         {
 
-            gearTools doo = new gearTools();
+            gearTools gt = new gearTools();
 
             gearParams gp = new gearParams();
 
@@ -1031,7 +1031,7 @@ namespace DrawInvolute
             gp.calc();
 
             PointF perfectOffs = new PointF(150, 100);
-            if (doo.Pixel2mm(Size.Height, _graphics_buffer.Graphics.DpiY) > gp.outside_diameter)
+            if (gt.Pixel2mm(Size.Height, _graphics_buffer.Graphics.DpiY) > gp.outside_diameter)
             {
                 perfectOffset(Size.Height, Size.Width, gp, ref perfectOffs,
                                 _graphics_buffer.Graphics.DpiX, _graphics_buffer.Graphics.DpiY);

@@ -160,9 +160,9 @@ namespace DrawInvolute
             double trigcosComponent = Math.Abs(b * Math.Cos(angleRadians));
             double trigsinComponent = Math.Abs(a * Math.Sin(angleRadians));
 
-            double traficosComponent = Math.Pow(trigcosComponent, n);
-            double trafisinComponent = Math.Pow(trigsinComponent, n);
-            double addsq = Math.Pow(traficosComponent + trafisinComponent, 1.0 / (n));
+            double powcosComponent = Math.Pow(trigcosComponent, n);
+            double powsinComponent = Math.Pow(trigsinComponent, n);
+            double addsq = Math.Pow(powcosComponent + powsinComponent, 1.0 / (n));
             return xx / addsq;
         }
         public double radiusAtAngleCenter(double angleRadians, ref double circularAngleRadians)
@@ -189,13 +189,13 @@ namespace DrawInvolute
 
         public double tangentAngleAtRadiusAtAngleCenter(double angleRadians)
         {
-            double c = Math.PI / 1000.0;
+            double delta = Math.PI / 1000.0;
 
             double trigangleRadians_minus = 0;
-            double r_minus = radiusAtAngleCenter(angleRadians - c, ref trigangleRadians_minus);
+            double r_minus = radiusAtAngleCenter(angleRadians - delta, ref trigangleRadians_minus);
 
             double trigangleRadians_plus = 0;
-            double r_plus = radiusAtAngleCenter(angleRadians + c, ref trigangleRadians_plus);
+            double r_plus = radiusAtAngleCenter(angleRadians + delta, ref trigangleRadians_plus);
 
             double x_minus = Math.Cos(trigangleRadians_minus) * r_minus;
             double y_minus = Math.Sin(trigangleRadians_minus) * r_minus;
@@ -351,7 +351,7 @@ namespace DrawInvolute
             p += fs;
 
             PointF q = new PointF(0, 0);
-            using (Pen pred = new Pen(Color.Black, 0.5F))
+            using (Pen pblack = new Pen(Color.Black, 0.5F))
             {
                 double cosAngle = Math.Cos(rotateAngleRadians);
                 double sinAngle = Math.Sin(rotateAngleRadians);
@@ -367,7 +367,7 @@ namespace DrawInvolute
                     q.X = (float)(x * cosAngle - y * sinAngle);
                     q.Y = (float)(x * sinAngle + y * cosAngle);
                     q += fs;
-                    gr.DrawLine(pred, p, q);
+                    gr.DrawLine(pblack, p, q);
                     len += lengthBetweenPoints(p, q);
                     p = q;
                 }
@@ -379,7 +379,7 @@ namespace DrawInvolute
         {
             double max_y = Double.MinValue;
             double max_angle = 0;
-            double cIA = Math.PI / 1000.0;
+            double delta = Math.PI / 1000.0;
             double r = 0;
 
             double cosAngle = Math.Cos(rotateAngleRadians);
@@ -390,7 +390,7 @@ namespace DrawInvolute
             double trigangleRadians = 0;
 
 
-            for (double angleRadians = 0; angleRadians < 2 * Math.PI; angleRadians += cIA)
+            for (double angleRadians = 0; angleRadians < 2 * Math.PI; angleRadians += delta)
             {
                 r = this.radiusAtAngleCenter(angleRadians, ref trigangleRadians);
                 x = r * Math.Cos(trigangleRadians);

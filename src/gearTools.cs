@@ -129,20 +129,20 @@ namespace DrawInvolute
             p.Y = ynew + offset.Y;
         }
 
-        public void findYmaxWastecut123(double start_angle, double number_of_teeth, double base_radius, double root_radius, double outside_radius, PointF offset, float tool_width, ref ArrayList waste_array)
+        public void findYmaxWastecut(double start_angle, double number_of_teeth, double base_radius, double root_radius, double outside_radius, PointF offset, float tool_width, ref ArrayList waste_array)
         {
             double involute_findwidth = 0.0;
             PointF down_involute_point = new PointF(0, 0);
             PointF rotated_point = new PointF(0, 0);
 
-            int tooth_counter_3 = 0;
+            int tooth_counter = 0;
             int compare_counter = 0;
 
             double find_ymax_compare = Math.Max(base_radius, root_radius);
             for (double angle_for_gear = start_angle; angle_for_gear < Math.PI / 2; angle_for_gear += (Math.PI * 2 / number_of_teeth))
             {
                 involute_findwidth = 0F;
-                if (++tooth_counter_3 != 1)
+                if (++tooth_counter != 1)
                 {
 
                     involute(false, base_radius, involute_findwidth, offset, ref rotated_point);

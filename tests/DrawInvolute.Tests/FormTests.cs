@@ -169,7 +169,7 @@ namespace DrawInvolute.Tests
         public void MatingGearTurnsByTheRolledArcAndRestartsEachRevolution()
         {
             object ellipse = new Ellipse(20, 20, 2);
-            // len_part, ellipse, angle_part, previous_x
+            // len_part, ellipse, angle_part, previous_angle
             object[] args = { 0.6, 60.0, 0.0, ellipse, 0.0, 0.5 };
             call("getMatingValuesAtAngle", args);
             Assert.Equal(40, (double)args[2], 6);
